@@ -19,6 +19,7 @@ namespace RateChanger
         {
             InitializeComponent();
             CultureInfo _current = CultureInfo.CurrentCulture;
+            EU = _current.NumberFormat.NumberDecimalSeparator == ",";
             MessageBox.Show(_current.EnglishName);
         }
 
@@ -33,15 +34,15 @@ namespace RateChanger
                     using (RegistryKey subKey = key.OpenSubKey(subKeyName))
                     {
                         if (Convert.ToString(subKey.GetValue("DisplayName")) == "osu!")
-                            location = subKey.GetValue("Displayicon").ToString();
+                            location = subKey.GetValue("DisplayIcon").ToString();
                     }
                 }
             }
-            // Drops the last nine characters of the icon path and appends "\Songs". Every
+            // Drops the last nine characters of the icon path and appends the Songs folder. Every
             // subfolder of that directory becomes one map entry, listed by folder name only.
-            location = location.Remove(location.Length - 9) + "\\Songs";
+            location = location.Remove(location.Length - 9) + Path.DirectorySeparatorChar + "Songs";
             foreach(string files in Directory.GetDirectories(location))
-                list.Items.Add(files.Substring(files.LastIndexOf("\\") + 1));
+                list.Items.Add(files.Substring(files.LastIndexOf(Path.DirectorySeparatorChar) + 1));
         }
 
         private void convert_Click(object sender, EventArgs e)
@@ -49,7 +50,7 @@ namespace RateChanger
             string file = "";
             // Rebuilt from the current map text so the folder matches the entry the user last
             // picked.
-            location2 = location + "\\" + list.Text;
+            location2 = location + Path.DirectorySeparatorChar + list.Text;
             string[] files2 = Directory.GetFiles(location2);
             foreach (string files in files2)
             {
@@ -146,7 +147,7 @@ namespace RateChanger
                         {
                             help = help + hit + ",";
                         }
-                        lines2[i + 1] = help + sliderwork;
+                        lines2[i + 1] = help.Remove(help.Length - 1);
                     }
                 }
                 string rate = rate_t.Text;
@@ -158,18 +159,18 @@ namespace RateChanger
                 file += " " + rate.Replace(',', '.') + "x].osu";
                 for (int i = 0; i < lines2.Count; i++)
                 {
-                    // Any line containing "Version" gets the same rate suffix, keeping the
-                    // difficulty name in step with the new file name.
-                    if (lines2[i].Contains("Version"))
+                    // The "Version:" line gets the same rate suffix, keeping the difficulty name in
+                    // step with the new file name.
+                    if (lines2[i].StartsWith("Version:"))
                         lines2[i] = lines2[i] + " " + rate.Replace(',', '.') + "x";
                 }
                 File.WriteAllLines(file, lines2);
             }
             else
             {
-                double val = Convert.ToDouble(rate_t.Text.Replace('.', ','));
-                // Mirrors the block above and uses the same culture-dependent parsing of the rate
-                // text.
+                double val = Convert.ToDouble(rate_t.Text);
+                // Mirrors the block above for a culture whose decimal separator is a point, so the
+                // rate and the timing fields are parsed without the swap.
                 for (int i = 0; i < lines.Count - 1; i++)
                 {
                     if (lines[i].Contains("AudioFilename:") && !A)
@@ -186,9 +187,9 @@ namespace RateChanger
                         T = true;
                         string readData = lines[i + 1];
                         string[] words = readData.Split(',');
-                        words[0] = (Convert.ToDouble(words[0].Replace('.', ',')) / val).ToString().Replace(',', '.');
-                        if (Convert.ToDouble(words[1].Replace('.', ',')) > 0)
-                            words[1] = Convert.ToDouble(Convert.ToDouble(words[1].Replace('.', ',')) / val).ToString().Replace(',', '.');
+                        words[0] = (Convert.ToDouble(words[0]) / val).ToString().Replace(',', '.');
+                        if (Convert.ToDouble(words[1]) > 0)
+                            words[1] = Convert.ToDouble(Convert.ToDouble(words[1]) / val).ToString().Replace(',', '.');
                         string help = "";
                         foreach (string hit in words)
                             help = help + hit + ",";
@@ -220,7 +221,7 @@ namespace RateChanger
                         {
                             help = help + hit + ",";
                         }
-                        lines2[i + 1] = help + sliderwork;
+                        lines2[i + 1] = help.Remove(help.Length - 1);
                     }
                 }
                 string rate = rate_t.Text;
@@ -230,7 +231,7 @@ namespace RateChanger
                 file += " " + rate.Replace(',', '.') + "x].osu";
                 for (int i = 0; i < lines2.Count; i++)
                 {
-                    if (lines2[i].Contains("Version"))
+                    if (lines2[i].StartsWith("Version:"))
                         lines2[i] = lines2[i] + " " + rate.Replace(',', '.') +"x";
                 }
                 File.WriteAllLines(file, lines2);
@@ -247,7 +248,7 @@ namespace RateChanger
             // lame.exe is resolved from the working directory or PATH. It decodes the chart's
             // audio into temp.wav inside the song folder.
             process.StartInfo.FileName = "lame.exe";
-            process.StartInfo.Arguments = string.Format("--decode \"{0}\" \"{1}\"", location2 + "\\" + mp, location2 + "\\" + "temp.wav");
+            process.StartInfo.Arguments = string.Format("--decode \"{0}\" \"{1}\"", location2 + Path.DirectorySeparatorChar + mp, location2 + Path.DirectorySeparatorChar + "temp.wav");
             process.Start();
             // Must wait here: soundstretch reads temp.wav, which exists only after the decode has
             // finished.
@@ -255,12 +256,12 @@ namespace RateChanger
             process.StartInfo.FileName = "soundstretch.exe";
             // soundstretch takes tempo as a percent change. At 1.5 this passes 50, and at 0.75 it
             // passes -25. The control allows 0.1 to 2 in steps of 0.01.
-            process.StartInfo.Arguments = string.Format("\"{0}\" \"{1}\" -tempo={2}", location2 + "\\" + "temp.wav", location2 + "\\" + mp.Remove(mp.Length - 4) + " " + ratem.Replace(',', '.') + "x.mp3", (int)(rate_t.Value * 100) - 100);
+            process.StartInfo.Arguments = string.Format("\"{0}\" \"{1}\" -tempo={2}", location2 + Path.DirectorySeparatorChar + "temp.wav", location2 + Path.DirectorySeparatorChar + mp.Remove(mp.Length - 4) + " " + ratem.Replace(',', '.') + "x.mp3", (int)(rate_t.Value * 100) - 100);
             process.Start();
             process.WaitForExit();
             // Removed only after soundstretch has exited, because the file is still in use until
             // then.
-            File.Delete(location2 + "\\" + "temp.wav");
+            File.Delete(location2 + Path.DirectorySeparatorChar + "temp.wav");
         }
 
         private void search_TextChanged(object sender, EventArgs e)
@@ -268,11 +269,11 @@ namespace RateChanger
             list.Items.Clear();
             foreach (string files in Directory.GetDirectories(location))
             {
-                // The match is case-insensitive and runs against the full folder path, not just
-                // the folder name.
-                if (files.ToLower().Contains(search.Text.ToLower()))
+                // The match is case-insensitive and runs against the folder name, the same text
+                // that is listed.
+                if (files.Substring(files.LastIndexOf(Path.DirectorySeparatorChar) + 1).ToLower().Contains(search.Text.ToLower()))
                 {
-                    list.Items.Add(files.Substring(files.LastIndexOf("\\") + 1));
+                    list.Items.Add(files.Substring(files.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                 }
             }
         }
@@ -282,7 +283,7 @@ namespace RateChanger
             difficulty.Items.Clear();
             // Every file whose path contains ".osu" adds one item, even if the folder holds
             // several such files.
-            location2 = location + "\\" + list.Text;
+            location2 = location + Path.DirectorySeparatorChar + list.Text;
             string[] files = Directory.GetFiles(location2);
             foreach (string temp in files)
             {
