@@ -48,6 +48,9 @@ namespace RateChanger
         private void convert_Click(object sender, EventArgs e)
         {
             string file = "";
+            // Nothing to convert until a difficulty is picked.
+            if (difficulty.SelectedIndex < 0)
+                return;
             // Rebuilt from the current map text so the folder matches the entry the user last
             // picked.
             location2 = location + Path.DirectorySeparatorChar + list.Text;
@@ -68,6 +71,8 @@ namespace RateChanger
                 }
 
             }
+            if (file == "")
+                return;
             string mp = "";
             bool T = false;
             bool D = false;
@@ -131,10 +136,12 @@ namespace RateChanger
                         string readData = lines[i + 1];
                         string[] words = readData.Split(',');
                         words[2] = (Convert.ToInt32(Convert.ToInt32(words[2]) / val)).ToString();
-                        // Only the first colon-separated part of field 5 is scaled. The remaining
-                        // parts are rejoined with ':' unchanged.
+                        // Only the first colon-separated part of field 5 is scaled, and only for a
+                        // hold (type 128) or spinner (type 8), where it is the end time. Otherwise it
+                        // holds a slider's curve or a note's samples. The parts are rejoined with ':'.
                         string[] slideroffset = words[5].Split(':');
-                        slideroffset[0] = (Convert.ToInt32(Convert.ToInt32(slideroffset[0]) / val)).ToString();
+                        if ((Convert.ToInt32(words[3]) & (128 | 8)) != 0)
+                            slideroffset[0] = (Convert.ToInt32(Convert.ToInt32(slideroffset[0]) / val)).ToString();
                         string sliderwork = "";
                         foreach (string sliderhit in slideroffset)
                         {
@@ -208,7 +215,8 @@ namespace RateChanger
                         words[2] = (Convert.ToInt32(Convert.ToInt32(words[2]) / val)).ToString();
                         string[] slideroffset = words[5].Split(':');
                         // Same scaling of the first part of field 5 as in the block above.
-                        slideroffset[0] = (Convert.ToInt32(Convert.ToInt32(slideroffset[0]) / val)).ToString(); // Timeslide
+                        if ((Convert.ToInt32(words[3]) & (128 | 8)) != 0)
+                            slideroffset[0] = (Convert.ToInt32(Convert.ToInt32(slideroffset[0]) / val)).ToString(); // Timeslide
                         string sliderwork = "";
                         foreach (string sliderhit in slideroffset)
                         {
@@ -259,6 +267,7 @@ namespace RateChanger
             process.StartInfo.Arguments = string.Format("\"{0}\" \"{1}\" -tempo={2}", location2 + Path.DirectorySeparatorChar + "temp.wav", location2 + Path.DirectorySeparatorChar + mp.Remove(mp.Length - 4) + " " + ratem.Replace(',', '.') + "x.mp3", (int)(rate_t.Value * 100) - 100);
             process.Start();
             process.WaitForExit();
+            process.Dispose();
             // Removed only after soundstretch has exited, because the file is still in use until
             // then.
             File.Delete(location2 + Path.DirectorySeparatorChar + "temp.wav");

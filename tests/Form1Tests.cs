@@ -59,10 +59,16 @@ namespace RateChanger.Tests
         static string[] Convert(Form1 form, decimal rate, string name)
         {
             var list = (ComboBox)form.Controls["list"];
+            var convert = (Button)form.Controls["convert"];
+            convert.PerformClick();
             list.SelectedIndex = list.Items.IndexOf(Map);
+            convert.PerformClick();
+            Assert.Equal(2, Directory.GetFiles(Folder).Length);
+            // A slider, as an osu! standard map holds: its field 5 is a curve.
+            File.AppendAllText(Path.Combine(Folder, "Sample Artist - Sample Song (TV Version) (Mapper) [Normal].osu"), "256,192,2000,2,0,B|300:100|350:150,1,140\n");
             ((ComboBox)form.Controls["difficulty"]).SelectedIndex = 0;
             ((NumericUpDown)form.Controls["rate_t"]).Value = rate;
-            ((Button)form.Controls["convert"]).PerformClick();
+            convert.PerformClick();
             return File.ReadAllLines(Path.Combine(Folder, "Sample Artist - Sample Song (TV Version) (Mapper) [Normal " + name + "x].osu"));
         }
 
@@ -88,7 +94,8 @@ namespace RateChanger.Tests
             Assert.Equal(2500.5 / rate, Number(timing[1][0]), 6);
             Assert.Equal("-50", timing[1][1]);
             Assert.All(timing, t => Assert.Equal(8, t.Length));
-            Assert.Equal(new[] { "64,192," + Math.Round(1000 / rate) + ",1,0,0:0:0:0:", "192,192," + Math.Round(1500 / rate) + ",128,0," + Math.Round(2000 / rate) + ":0:0:0:0:" },
+            Assert.Equal(new[] { "64,192," + Math.Round(1000 / rate) + ",1,0,2:0:0:0:", "192,192," + Math.Round(1500 / rate) + ",128,0," + Math.Round(2000 / rate) + ":0:0:0:0:",
+                "256,192," + Math.Round(2000 / rate) + ",2,0,B|300:100|350:150,1,140" },
                 Section(lines, "[HitObjects]"));
         }
 
