@@ -77,7 +77,6 @@ namespace RateChanger
             bool T = false;
             bool D = false;
             bool A = false;
-            string[] Metadata = Directory.GetFiles(location2);
             List<string> lines = new List<string>(File.ReadAllLines(file));
             // lines2 refers to the same list as lines. Each line rewritten at i + 1 is therefore
             // the one examined when the loop reaches it.
@@ -307,7 +306,7 @@ namespace RateChanger
                         if (alllines[i].Contains("Creator"))
                         {
                             string creator = alllines[i].Substring(alllines[i].IndexOf(':') + 1);
-                            string name = alllines[i + 1].Substring(alllines[i + 1].IndexOf(':') + 1); ;
+                            string name = alllines[i + 1].Substring(alllines[i + 1].IndexOf(':') + 1);
                             difficulty.Items.Add(name + " (" + creator + ")");
                         }
                     }
