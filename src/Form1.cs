@@ -116,7 +116,7 @@ namespace RateChanger
                         // Only positive beat lengths are scaled, so 500 at 2 becomes 250. Zero or
                         // negative values are written back unchanged.
                         if (Convert.ToDouble(words[1].Replace('.', ',')) > 0)
-                            words[1] = Convert.ToDouble(Convert.ToDouble(words[1].Replace('.', ',')) / val).ToString().Replace(',', '.');
+                            words[1] = (Convert.ToDouble(words[1].Replace('.', ',')) / val).ToString().Replace(',', '.');
                         string help = "";
                         foreach (string hit in words)
                             help += hit + ",";
@@ -195,7 +195,7 @@ namespace RateChanger
                         string[] words = readData.Split(',');
                         words[0] = (Convert.ToDouble(words[0]) / val).ToString().Replace(',', '.');
                         if (Convert.ToDouble(words[1]) > 0)
-                            words[1] = Convert.ToDouble(Convert.ToDouble(words[1]) / val).ToString().Replace(',', '.');
+                            words[1] = (Convert.ToDouble(words[1]) / val).ToString().Replace(',', '.');
                         string help = "";
                         foreach (string hit in words)
                             help = help + hit + ",";
